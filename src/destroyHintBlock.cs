@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class destroyHintBlock : MonoBehaviour
+{
+    public destroyHintBlock()
+	{
+
+	}
+    void Update()
+    {
+        // Hint blocks are removed as soon as state 5 is reached.
+        if (stateManager.CompareState(5))
+        {
+            Destroy(gameObject);
+        }
+    }
+
+    
+}

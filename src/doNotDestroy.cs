@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class doNotDestroy : MonoBehaviour
+{
+    
+    public doNotDestroy()
+	{
+
+	}
+    
+	void Start()
+    {
+        // Keeps this object alive across scene loads.
+        DontDestroyOnLoad(gameObject);
+    }
+}
