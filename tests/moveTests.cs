@@ -12,6 +12,17 @@ public class moveTests
 {
     public static Transform Body(string cube) => GameObject.Find(cube).transform.Find("body");
 
+    // Builds the level and plays the words; returns the last line.
+    public static string Play(params string[] words)
+    {
+        exampleLevel.Build();
+        string line = null;
+        foreach (string word in words) line = exampleLevel.Play(word);
+        return line;
+    }
+
+    public static bool Dead(string cube) => !Body(cube).GetComponentInChildren<SkinnedMeshRenderer>().enabled;
+
     [Fact]
     public void ArrowsWalkJumpDropAndRefuseAStepWithNoFloor()
     {
