@@ -42,6 +42,10 @@ public class timeTests
         Assert.True(GameObject.Find("B1").GetComponent<blockPushing>().isDead());
         Assert.False(Dead("qube(Clone)"));
         Assert.Contains("burst", line);
+        // A rewind to before the break brings the block back.
+        exampleLevel.Play("rewind");
+        Assert.False(GameObject.Find("B1").GetComponent<blockPushing>().isDead());
+        Assert.True(GameObject.Find("B1").GetComponent<BoxCollider>().enabled);
         Assert.Empty(Host.errors);
     }
 
