@@ -32,6 +32,7 @@ public static class exampleLevel
         camera.AddComponent<Camera>();
         camera.AddComponent<cameraMovement>();
         camera.AddComponent<shakeCamera>();
+
         GameObject managers = Make("managers", Vector3.zero);
         managers.AddComponent<stateManager>();
         inputManager input = managers.AddComponent<inputManager>();
@@ -50,6 +51,7 @@ public static class exampleLevel
         Block("B1", new Vector3(-1, 0.5f, -2), "Block").AddComponent<timeDependent>();
         Block("B2", new Vector3(1, 0.5f, -2), "Block").AddComponent<timeDependent>();
 
+        // Tagged Block, so that it can be pushed and broken like one.
         GameObject turret = Make("turret", new Vector3(2, 0, 0), null, "Block");
         turret.transform.rotation = Quaternion.Euler(0, -90, 0);
         Solid(turret, new Vector3(0, 0.5f, 0), Vector3.one).AddComponent<blockPushing>();
@@ -62,6 +64,7 @@ public static class exampleLevel
 
         Solid(Make("tesseract", new Vector3(1, 0.5f, -1), null, "Tesseract"), Vector3.zero, Vector3.one).AddComponent<rotateTesseract>().speed = 0.25f;
 
+        // Debris colliders are off, so that the pieces neither stop a step nor burst a cube.
         GameObject debris = Make("debris", Vector3.zero);
         for (int i = 0; i < 4; i++)
         {
@@ -83,7 +86,7 @@ public static class exampleLevel
 
         GameObject hint = Make("hint", Vector3.zero);
         GameObject hintQube = Make("hintQube", new Vector3(0, 0.4f, -4), hint.transform);
-        Solid(hintQube, Vector3.zero, Vector3.one * 0.8f).GetComponent<MeshRenderer>().enabled = false;
+        hintQube.AddComponent<BoxCollider>().size = Vector3.one * 0.8f;
         Make("mesh", hintQube.transform.position, hintQube.transform).AddComponent<SkinnedMeshRenderer>();
         Make("particles", hintQube.transform.position, hintQube.transform).AddComponent<ParticleSystem>();
         hintQube.AddComponent<hintQubeMovement>().anim = hintQube.AddComponent<Animator>();
@@ -162,9 +165,9 @@ public static class exampleLevel
         else if (keys.TryGetValue(word, out KeyCode key))
         {
             Host.Hold(key);
-            Host.Frame();
+            Frames(1);
             Host.Release(key);
-            for (int i = 1; i < 20 || !Waiting() && i < 5000; i++) Host.Frame();
+            for (int i = 1; i < 20 || !Waiting() && i < 5000; i++) Frames(1);
         }
         else
         {

@@ -14,9 +14,7 @@ public class hintTests
     {
         exampleLevel.Build();
         exampleLevel.Frames(1);
-        Host.Hold(KeyCode.H);
-        exampleLevel.Frames(1);
-        Host.Release(KeyCode.H);
+        Press(KeyCode.H);
         Transform hintQube = GameObject.Find("hint(Clone)").transform.Find("hintQube"), hintBlock = GameObject.Find("hintBlock").transform;
         var stood = new List<Vector3>();
         bool rewound = false;
@@ -44,9 +42,7 @@ public class hintTests
     {
         exampleLevel.Build();
         exampleLevel.Frames(1);
-        Host.Hold(KeyCode.H);
-        exampleLevel.Frames(1);
-        Host.Release(KeyCode.H);
+        Press(KeyCode.H);
         foreach (KeyCode key in new[] { KeyCode.UpArrow, KeyCode.Space, KeyCode.R, KeyCode.H })
         {
             Host.Hold(key);

@@ -10,13 +10,6 @@ public class levelTests
 {
     static Transform Find(string name) => GameObject.Find(name).transform;
 
-    static void Press(KeyCode key)
-    {
-        Host.Hold(key);
-        exampleLevel.Frames(1);
-        Host.Release(key);
-    }
-
     [Fact]
     public void AFreeBlockSlidesOneTileAndABlockWithSomethingBehindRefusesTheStep()
     {

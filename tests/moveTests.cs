@@ -21,6 +21,14 @@ public class moveTests
         return line;
     }
 
+    // Holds the key for one frame.
+    public static void Press(KeyCode key)
+    {
+        Host.Hold(key);
+        exampleLevel.Frames(1);
+        Host.Release(key);
+    }
+
     public static bool Dead(string cube) => !Body(cube).GetComponentInChildren<SkinnedMeshRenderer>().enabled;
 
     [Fact]
@@ -37,9 +45,7 @@ public class moveTests
         exampleLevel.Frames(120);
         Quaternion rest = head.rotation;
         // Once time runs, the refused step moves nothing and shakes the head.
-        Host.Hold(KeyCode.DownArrow);
-        exampleLevel.Frames(1);
-        Host.Release(KeyCode.DownArrow);
+        Press(KeyCode.DownArrow);
         exampleLevel.Frames(5);
         Assert.Equal(new Vector3(1, 0.9f, -4), body.position);
         Assert.True(Quaternion.Angle(rest, head.rotation) > 10);
