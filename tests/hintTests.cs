@@ -45,12 +45,10 @@ public class hintTests
         Press(KeyCode.H);
         foreach (KeyCode key in new[] { KeyCode.UpArrow, KeyCode.Space, KeyCode.R, KeyCode.H })
         {
-            Host.Hold(key);
-            exampleLevel.Frames(2);
-            Host.Release(key);
+            Press(key);
+            Assert.True(stateManager.CompareState(1));
         }
         Assert.True(inputManager.showingHint);
-        Assert.True(stateManager.CompareState(1));
         Assert.Equal(new Vector3(0, 0.4f, -4), Body("firstQube").position);
         Assert.Single(Object.FindObjectsOfType<hintQubeMovement>());
         Assert.Empty(Host.errors);

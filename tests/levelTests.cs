@@ -21,6 +21,13 @@ public class levelTests
         Play("up", "right", "up");
         Assert.Equal(new Vector3(1, 0.5f, -2), Find("B2").position);
         Assert.Equal(new Vector3(1, 0.4f, -3), Body("firstQube").position);
+
+        // A block already sliding ignores another shift.
+        blockPushing b2 = Find("B2").GetComponent<blockPushing>();
+        b2.ShiftBlock(Vector3.right, Body("firstQube"));
+        b2.ShiftBlock(Vector3.right, Body("firstQube"));
+        exampleLevel.Frames(30);
+        Assert.Equal(new Vector3(2, 0.5f, -2), Find("B2").position);
         Assert.Empty(Host.errors);
     }
 

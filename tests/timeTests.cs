@@ -55,6 +55,7 @@ public class timeTests
         Play("up", "rewind", "right");
         Assert.True(Dead("firstQube"));
         Assert.True(Dead("qube(Clone)"));
+        Assert.False(Body("firstQube").GetComponent<BoxCollider>().enabled);
         exampleLevel.Play("rewind");
         Assert.False(Dead("firstQube"));
         Assert.False(Dead("qube(Clone)"));
