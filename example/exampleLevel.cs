@@ -16,11 +16,14 @@ public static class exampleLevel
         ["up"] = KeyCode.UpArrow, ["down"] = KeyCode.DownArrow, ["left"] = KeyCode.LeftArrow, ["right"] = KeyCode.RightArrow,
         ["rewind"] = KeyCode.Space, ["restart"] = KeyCode.R, ["hint"] = KeyCode.H, ["glance"] = KeyCode.G };
     static int reported;
+    static List<Vector3> hintPath = new List<Vector3>();
+    static Vector3 hintWas;
 
     public static void Build()
     {
         Host.Clear();
         reported = 0;
+        hintPath.Clear();
         // The spotlight and the camera update before the managers, so they see the present cube of the
         // frame's start even when the rewind key makes a new one.
         GameObject spotlight = Make("spotlight", new Vector3(0, 5, -6));
@@ -178,7 +181,17 @@ public static class exampleLevel
 
     public static void Frames(int count)
     {
-        for (int i = 0; i < count; i++) Host.Frame();
+        for (int i = 0; i < count; i++)
+        {
+            Host.Frame();
+            // The tiles that a hint cube rests on, for the line.
+            foreach (hintQubeMovement hint in Object.FindObjectsOfType<hintQubeMovement>())
+            {
+                Vector3 p = hint.transform.position;
+                if (p == hintWas && (hintPath.Count == 0 || hintPath[^1] != p)) hintPath.Add(p);
+                hintWas = p;
+            }
+        }
     }
 
     static bool Waiting() => (stateManager.CompareState(1) || stateManager.CompareState(3)) && !inputManager.showingHint;
@@ -192,9 +205,12 @@ public static class exampleLevel
         float beam = Object.FindObjectsOfType<LineRenderer>().First().GetPosition(1).z;
         string sounds = Host.sounds.Count > 0 ? string.Join(" ", Host.sounds) : "none";
         string errors = Host.errors.Count > reported ? string.Join("; ", Host.errors.Skip(reported)) : "none";
+        string hint = hintPath.Count == 0 ? "" : $" | hint stood on {string.Join(" ", hintPath.Select(Show))}" +
+            (Object.FindObjectsOfType<hintQubeMovement>().Length == 0 ? " and vanished" : "");
         Host.sounds.Clear();
+        hintPath.Clear();
         reported = Host.errors.Count;
-        return $"state {state}, time {stateManager.GetTime()} | cubes: {string.Join(", ", cubes)} | blocks: {string.Join(", ", blocks)} | beam {N(beam)} | sounds: {sounds} | errors: {errors}";
+        return $"state {state}, time {stateManager.GetTime()} | cubes: {string.Join(", ", cubes)} | blocks: {string.Join(", ", blocks)} | beam {N(beam)}{hint} | sounds: {sounds} | errors: {errors}";
     }
 
     static string Show(Vector3 v) => $"({N(v.x)}, {N(v.y)}, {N(v.z)})";
