@@ -1,5 +1,4 @@
 // Stands in for the Unity engine: objects, components, behaviours and the transform hierarchy.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
