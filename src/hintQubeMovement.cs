@@ -82,9 +82,9 @@ public class hintQubeMovement : MonoBehaviour {
         if (!moving) transform.position = floorBelow.position+0.4f*Vector3.up;
 
         //move one item to the next according to the number of steps
-        if (currentStep >= 0 && numberOfSteps[currentStep] == 0)
+        if (currentStep >= 0 && numberOfSteps[currentStep] == 0 && !moving)
         {
-            // Finished items are skipped one per frame; -1 marks the end of the script.
+            // Finished items are skipped one per frame once their last move ends; -1 marks the end of the script.
             if (numberOfSteps.Length > (currentStep+1)) currentStep++;
             else currentStep = -1;
         }
@@ -99,8 +99,7 @@ public class hintQubeMovement : MonoBehaviour {
                 else if (moves[currentStep] == 2) StartCoroutine(JumpDrop("drop", directions[currentStep]));
                 else StartCoroutine(Stay());
 
-                // Counted at start, so the item advances once the last repeat begins, not when it
-                // ends.
+                // Counted at start; the item advances once its last repeat ends.
                 numberOfSteps[currentStep]--;
             }
         }
@@ -126,7 +125,7 @@ public class hintQubeMovement : MonoBehaviour {
         if (other.CompareTag("HintBlock"))
         {
             blockPushing block = other.GetComponent<blockPushing>();
-            // Uses the current item's direction, so a push must happen while that item is running.
+            // Uses the current item's direction, which stays until its last move ends.
             block.ShiftBlock(directions[currentStep], transform);
         }
     }

@@ -24,8 +24,7 @@ public class shadowMovement : MonoBehaviour
         // For example, a local y of 0.74 rounds to 0.5, plus the offset captured in Awake.
         finalPosition.y = Mathf.Round(body.localPosition.y * 2f) / 2f + deltaPosition;
         transform.position = finalPosition + 0.01f*Vector3.up;
-        // body.rotation.y is a quaternion component, not an angle.
-        transform.rotation = Quaternion.Euler(90f,body.rotation.y,0f);
+        transform.rotation = Quaternion.Euler(90f,body.rotation.eulerAngles.y,0f);
         
     }
 
