@@ -13,12 +13,12 @@ public class hintTests
     public void TheHintPlaysItsStepsPushesItsBlockVanishesAndTheLevelRewinds()
     {
         // RJ1, LD1, FW2 and LW1 stand it on these tiles; the walk left pushes the hint block left.
-        ShowHintAndRewind(exampleLevel.hintSteps, new Vector3(1, 0.9f, -4), new Vector3(0, 0.4f, -4), new Vector3(0, 0.4f, -3), new Vector3(0, 0.4f, -2));
+        ShowHintAndRewind(exampleLevel.hintSteps, new Vector3(1, 0.9f, -4), new Vector3(0, 0.4f, -4), new Vector3(0, 0.4f, -3), new Vector3(0, 0.4f, -2), new Vector3(-1, 0.4f, -2));
         Assert.StartsWith("up: state 3, time 19 | cubes: firstQube (0, 0.4, -3) present", exampleLevel.Play("up"));
         Assert.Empty(Host.errors);
 
         // A script that ends on the push: the block goes the last walk's way, and that walk is played out.
-        ShowHintAndRewind("FW2,LW1");
+        ShowHintAndRewind("FW2,LW1", new Vector3(-1, 0.4f, -2));
         Assert.Empty(Host.errors);
     }
 
@@ -37,7 +37,7 @@ public class hintTests
             stood.Add(hintQube.position);
             rewound |= stateManager.CompareState(5);
         }
-        foreach (Vector3 tile in tiles.Append(new Vector3(-1, 0.4f, -2)))
+        foreach (Vector3 tile in tiles)
         {
             Assert.Contains(stood, p => (p - tile).magnitude < 0.01f);
         }
