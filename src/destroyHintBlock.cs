@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class destroyHintBlock : MonoBehaviour
 {
-    public destroyHintBlock()
-	{
-
-	}
     void Update()
     {
         // Hint blocks are removed as soon as state 5 is reached.

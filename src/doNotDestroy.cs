@@ -3,11 +3,6 @@ using UnityEngine;
 public class doNotDestroy : MonoBehaviour
 {
     
-    public doNotDestroy()
-	{
-
-	}
-    
 	void Start()
     {
         // Keeps this object alive across scene loads.

@@ -6,10 +6,6 @@ public class timeDependentParticle : MonoBehaviour
     Dictionary<int, Vector3> positions;
     int startTime;
 
-    public timeDependentParticle()
-	{
-
-	}
     void Awake()
     {
         positions = new Dictionary<int, Vector3>();

@@ -5,17 +5,11 @@ using UnityEngine;
 public class turretControl : MonoBehaviour
 {
 
-    private float distance;
+    private float distance = 0;
     private blockPushing blockControl;
     private LineRenderer laser;
     private MeshRenderer head;
     private RaycastHit hit;
-    
-    public turretControl()
-	{
-        distance = 0;
-
-    }
 
     void Start()
     {

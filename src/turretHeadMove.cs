@@ -5,11 +5,6 @@ public class turretHeadMove : MonoBehaviour
     private Vector3 previousPosition;
     private Transform parent;
 
-    public turretHeadMove()
-	{
-
-	}
-
     private void Start()
     {
         parent = transform.parent;
