@@ -11,7 +11,7 @@ public class spotLightMovement : MonoBehaviour
     public float smoothRotation = 2f;
     public Vector3 startPosition;
 
-    private bool tesseractRewind;
+    private bool afterLift;
     private Vector3 playerPosition, relLightPos, finalPosition, rewindPosition;
 
     void Awake()
@@ -38,7 +38,7 @@ public class spotLightMovement : MonoBehaviour
 
             // Marks that the lift happened, so the next rewind frame aims at the player's position
             // instead of the reset point.
-            tesseractRewind = true;
+            afterLift = true;
             
         }
         
@@ -48,8 +48,8 @@ public class spotLightMovement : MonoBehaviour
                 // overrides this with the player's position.
                 rewindPosition = new Vector3(0,0.5f,-4f);
             }
-            if(tesseractRewind){
-                tesseractRewind = false;
+            if(afterLift){
+                afterLift = false;
                 rewindPosition = playerPosition;
             }
                 SmoothTranslate(rewindPosition);
