@@ -37,41 +37,41 @@ public class hintQubeMovement : MonoBehaviour {
 
     /// <summary>
     /// Items look like "RW3": direction letter, move letter, repeat count, e.g. "FJ1,LW2". An empty
-    /// item throws on one[0]; an unknown letter leaves the zero default, meaning no direction or a
+    /// item throws on item[0]; an unknown letter leaves the zero default, meaning no direction or a
     /// walk.
     /// </summary>
     public void AddSteps(string steps)
     {
-        int l = 1;
-        foreach (char c in steps) if (c == ',') l++;
+        int count = 1;
+        foreach (char c in steps) if (c == ',') count++;
 
-        directions = new Vector3[l]; numberOfSteps = new int[l]; moves = new int[l];
+        directions = new Vector3[count]; numberOfSteps = new int[count]; moves = new int[count];
 
-        for (int i = 0;i<l;i++)
+        for (int i = 0;i<count;i++)
         {
-            string one;
+            string item;
             if (steps.Contains(","))
             {
-                one = steps.Remove(steps.IndexOf(','));
+                item = steps.Remove(steps.IndexOf(','));
                 steps = steps.Remove(0,steps.IndexOf(',')+1);
             }
             else 
             {
-                one = steps;
+                item = steps;
                 steps = string.Empty;
             }
 
-            if (one[0] == 'R') directions[i] = Vector3.right;
-            else if (one[0] == 'L') directions[i] = Vector3.left;
-            else if (one[0] == 'B') directions[i] = Vector3.back;
-            else if (one[0] == 'F') directions[i] = Vector3.forward;
-            one = one.Remove(0,1);
+            if (item[0] == 'R') directions[i] = Vector3.right;
+            else if (item[0] == 'L') directions[i] = Vector3.left;
+            else if (item[0] == 'B') directions[i] = Vector3.back;
+            else if (item[0] == 'F') directions[i] = Vector3.forward;
+            item = item.Remove(0,1);
 
-            if (one[0] == 'W') moves[i] = 0;
-            else if (one[0] == 'J') moves[i] = 1;
-            else if (one[0] == 'D') moves[i] = 2;
-            else if (one[0] == 'S') moves[i] = 3;
-            numberOfSteps[i] = int.Parse(one.Remove(0,1));
+            if (item[0] == 'W') moves[i] = 0;
+            else if (item[0] == 'J') moves[i] = 1;
+            else if (item[0] == 'D') moves[i] = 2;
+            else if (item[0] == 'S') moves[i] = 3;
+            numberOfSteps[i] = int.Parse(item.Remove(0,1));
         }
     }
 	
