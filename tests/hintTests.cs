@@ -5,7 +5,7 @@ using Xunit;
 using static moveTests;
 
 /// <summary>
-/// Job 8: the hint.
+/// The hint.
 /// </summary>
 public class hintTests
 {

@@ -4,7 +4,7 @@ using Xunit;
 using static moveTests;
 
 /// <summary>
-/// Jobs 5, 6, 7 and 10: blocks, the turret, bursts, and the camera, spotlight and the rest.
+/// Blocks, the turret, bursts, and the camera, spotlight and the rest.
 /// </summary>
 public class levelTests
 {

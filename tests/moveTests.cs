@@ -6,7 +6,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Jobs 1 and 2, through the example's level.
+/// Moving, and the first step starting time, through the example's level.
 /// </summary>
 public class moveTests
 {

@@ -3,7 +3,7 @@ using Xunit;
 using static moveTests;
 
 /// <summary>
-/// Jobs 3, 4 and 9: going back in time, the paradox and the restart.
+/// Going back in time, the paradox and the restart.
 /// </summary>
 public class timeTests
 {
